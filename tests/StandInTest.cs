@@ -1,0 +1,24 @@
+using System;
+using System.IO;
+using System.Reflection;
+using SynoTec.GameMode;
+using StandIn;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Engine state is static: each test starts from an empty engine and its own save file.</summary>
+public abstract class StandInTest : IDisposable
+{
+    protected StandInTest()
+    {
+        Engine.Reset();
+        typeof(Game).GetField("updatedScores", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        ES3.filePath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".es3");
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        File.Delete(ES3.filePath);
+    }
+}
