@@ -25,11 +25,10 @@ public static class Commands
     {
         Scenes.Register();
         SceneManager.LoadScene("MainMenu");
-        Engine.Frame();
-        Engine.Frame();
+        while (Engine.Frame()) { }
     }
 
-    /// <summary>Runs one command; at least one frame runs after it.</summary>
+    /// <summary>Runs one command; at least one frame runs after it, and after a scene load one more.</summary>
     public static void Run(string line)
     {
         string[] words = line.Trim().Split(' ', 3);
@@ -67,7 +66,7 @@ public static class Commands
         {
             Console.WriteLine($"{e.GetType().Name}: {e.Message}");
         }
-        Engine.Frame();
+        while (Engine.Frame()) { }
     }
 
     static GameObject Find(string name) => GameObject.Find(name) ?? throw new ArgumentException("no active object " + name);

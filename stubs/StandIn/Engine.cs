@@ -38,8 +38,9 @@ namespace StandIn
             activeScene = "";
         }
 
-        /// <summary>One frame: pending Starts, Updates, due Invokes and coroutines, LateUpdates, then a scene load.</summary>
-        public static void Frame()
+        /// <summary>One frame: pending Starts, Updates, due Invokes and coroutines, LateUpdates, then a scene load;
+        /// true when a scene was loaded, whose Starts run in the next frame.</summary>
+        public static bool Frame()
         {
             frameCount++;
             foreach (var c in Live().Where(c => !c.started)) if (IsLive(c)) { c.started = true; Call(c, "Start"); }
@@ -51,17 +52,24 @@ namespace StandIn
                 if (!timer.owner.destroyed) Guard(timer.action);
             }
             foreach (var c in Live().Where(c => c.started)) if (IsLive(c)) Call(c, "LateUpdate");
-            if (pendingScene != null) LoadNow();
+            if (pendingScene == null) return false;
+            LoadNow();
+            return true;
         }
 
         /// <summary>The mouse is pressed for one frame at the target's position, then its Button is clicked if it is
         /// active and interactable.</summary>
         public static bool Click(GameObject target) => Press(target.transform.position, () => target.GetComponent<Button>());
 
-        /// <summary>The same at a point, for the topmost active button whose rect holds it (later siblings are on top).</summary>
-        public static bool ClickAt(float x, float y) => Press(new Vector3(x, y, 0), () => All()
-            .Where(o => o.activeInHierarchy && o.GetComponent<Button>() != null && Holds((RectTransform)o.transform, x, y))
-            .Select(o => o.GetComponent<Button>()).LastOrDefault());
+        /// <summary>The same at a point: the topmost active image whose rect holds it (later siblings are on top) takes
+        /// the click for the button on it or on a parent, so an image with no button blocks what lies beneath.</summary>
+        public static bool ClickAt(float x, float y) => Press(new Vector3(x, y, 0), () =>
+        {
+            GameObject hit = All().LastOrDefault(o => o.activeInHierarchy && o.GetComponent<Image>() != null && Holds((RectTransform)o.transform, x, y));
+            for (Transform t = hit?.transform; t != null; t = t.parent)
+                if (t.GetComponent<Button>() != null) return t.GetComponent<Button>();
+            return null;
+        });
 
         static bool Press(Vector3 at, Func<Button> pick)
         {
