@@ -130,16 +130,19 @@ public class GameJobsTests : ExampleTest
     }
 
     [Fact]
-    public void ZombieTiersGoSmallMediumBigAndSpawnPointsKeepApart()
+    public void ZombieTiersGoSmallMediumBigAndSpawnPointsKeepWithinEachAxisLimitAndApart()
     {
-        AddTime();
-        Run("click PlayZombies");
+        SceneManager.LoadScene("Zombies");
+        Engine.Frame();
+        ZombiesGame.maxSpawnDistanceHorizontal = 1200;
+        Engine.Frame();
         var zombies = ZombiesGame.zombieButtons;
         Assert.Equal(new[] { 5, 5, 3, 3, 1, 0 }, zombies.Select(z => z.score));
         Assert.Equal(new[] { 0.6f, 0.6f, 0.8f, 0.8f, 1, 1 }, zombies.Select(z => Math.Abs(z.transform.localScale.x)));
         Assert.Equal("Emoji(Clone)", zombies[5].gameObject.name);
         foreach (ButtonZombie a in zombies)
         {
+            Assert.InRange(Math.Abs(a.transform.localPosition.x), 1200 / 4f, 1200);
             Assert.InRange(Math.Abs(a.transform.localPosition.y), 250 / 4f, 250);
             foreach (ButtonZombie b in zombies.Where(b => b != a))
                 Assert.True(Vector3.Distance(a.transform.localPosition, b.transform.localPosition) > 110);

@@ -74,13 +74,13 @@ namespace SynoTec.GameMode
 
                     Vector3 newPosition = new Vector3(0, 0, 0);
 
-                    // Both axes use the vertical limit, and the offset is at least a quarter of
-                    // it, so the area round the center stays empty.
+                    // Each axis uses its own limit, and the offset is at least a quarter of it,
+                    // so the area round the center stays empty.
                     float r1 = Random.Range(maxSpawnDistanceVertical / 4, maxSpawnDistanceVertical);
 
                     newPosition.y = Random.Range(0f, 1f) > 0.5f ? newPosition.y + r1 : newPosition.y - r1;
 
-                    float r2 = Random.Range(maxSpawnDistanceVertical / 4, maxSpawnDistanceVertical);
+                    float r2 = Random.Range(maxSpawnDistanceHorizontal / 4, maxSpawnDistanceHorizontal);
 
                     newPosition.x = Random.Range(0f, 1f) > 0.5f ? newPosition.x + r2 : newPosition.x - r2; 
 
@@ -177,7 +177,7 @@ namespace SynoTec.GameMode
 
                 newPosition.y = Random.Range(0f, 1f) > 0.5f ? newPosition.y + r1 : newPosition.y - r1;
 
-                float r2 = Random.Range(maxSpawnDistanceVertical / 4, maxSpawnDistanceVertical);
+                float r2 = Random.Range(maxSpawnDistanceHorizontal / 4, maxSpawnDistanceHorizontal);
 
                 newPosition.x = Random.Range(0f, 1f) > 0.5f ? newPosition.x + r2 : newPosition.x - r2;
 
