@@ -18,7 +18,7 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => button == 0 && Engine.mouseDown;
     }
 
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { ForceSoftware }
 
     public static class Cursor
     {
