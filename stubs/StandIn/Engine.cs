@@ -172,11 +172,17 @@ namespace StandIn
         /// <summary>Fields that Unity's serializer fills (public or [SerializeField], of a List or array type) start empty.</summary>
         internal static void FillLists(Component c)
         {
+            foreach (var f in Fields(c))
+                if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && f.GetValue(c) == null)
+                    if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                    else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(f.FieldType));
+        }
+
+        /// <summary>A component's own fields, from its type down to Component, whatever their access.</summary>
+        static IEnumerable<FieldInfo> Fields(Component c)
+        {
             for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
-                foreach (var f in t.GetFields(Members))
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && f.GetValue(c) == null)
-                        if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-                        else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(f.FieldType));
+                foreach (var f in t.GetFields(Members)) yield return f;
         }
 
         /// <summary>Clones the object with its children and components, named like Unity's; the clone wakes if its
@@ -188,8 +194,7 @@ namespace StandIn
             copy.name = original.name + "(Clone)";
             foreach (var pair in map.ToArray())
                 if (pair.Key is Component c && !(c is Transform))
-                    for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
-                        foreach (var f in t.GetFields(Members)) f.SetValue(pair.Value, Map(f.GetValue(c), map));
+                    foreach (var f in Fields(c)) f.SetValue(pair.Value, Map(f.GetValue(c), map));
             Wake(copy);
             return copy;
         }
