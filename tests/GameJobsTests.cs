@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using StandIn;
 using SynoTec;
 using SynoTec.GameMode;
@@ -57,6 +58,8 @@ public class GameJobsTests : ExampleTest
         Run("click PlayZombies");
         Assert.Equal("Zombies", SceneManager.GetActiveScene().name);
         Assert.Equal("Team 3", Row(2).nameText.text);
+        var updatedScores = (Delegate)typeof(Game).GetField("updatedScores", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        Assert.Single(updatedScores.GetInvocationList());
     }
 
     [Fact]
@@ -88,6 +91,10 @@ public class GameJobsTests : ExampleTest
         Assert.Null(Score(0, 0));
         Run("click 120 0");
         Assert.Equal("1", Score(0, 0));
+        Run("click Logo", "type PasswordInput 1234", "click PasswordAccept", "click GameArea");
+        for (int i = 0; i < 8; i++) Run("click MoveRight");
+        Run("click CloseLayout", "click 80 0");
+        Assert.Equal("5", Score(1, 0));
     }
 
     [Fact]

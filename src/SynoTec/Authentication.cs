@@ -64,6 +64,11 @@ namespace SynoTec
         {
         }
 
+        private void OnDestroy()
+        {
+            SceneManager.sceneLoaded -= OnSceneLoaded;
+        }
+
 
         private void Update()
         {

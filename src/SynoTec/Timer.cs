@@ -92,7 +92,7 @@ namespace SynoTec
             timerButton.onClick.AddListener(() => Authentication.instance.panelToShow = uiTimeSetter.panel);
             timerButton.onClick.AddListener(() => Authentication.instance.ShowPanel());
 
-            uiTime.minutesText.text = Mathf.Ceil(currentTimeRemaining).ToString();
+            uiTime.minutesText.text = Mathf.Ceil(currentTimeRemaining / 60).ToString();
         }
 
         /// <summary>
@@ -127,12 +127,13 @@ namespace SynoTec
         }
 
         /// <summary>
-        /// The input is whole minutes, and int.Parse throws on empty or non-numeric text. Adding 5
-        /// to 90 s gives 390 s, shown as 7.
+        /// The input is whole minutes; empty or non-numeric text changes nothing and leaves the panel
+        /// open. Adding 5 to 90 s gives 390 s, shown as 7.
         /// </summary>
         public void AddTime()
         {
-            var _timeToAdded = int.Parse(uiTimeSetter.timeToAddInput.text);
+            if (!int.TryParse(uiTimeSetter.timeToAddInput.text, out var _timeToAdded))
+                return;
             // A negative leftover from the last frame's overshoot is dropped before adding.
             currentTimeRemaining = currentTimeRemaining < 0 ? 0 : currentTimeRemaining;
             currentTimeRemaining += (_timeToAdded * 60f);
@@ -142,7 +143,8 @@ namespace SynoTec
 
         public void SubtractTime()
         {
-            var _timeToSubtract = int.Parse(uiTimeSetter.timeToAddInput.text);
+            if (!int.TryParse(uiTimeSetter.timeToAddInput.text, out var _timeToSubtract))
+                return;
             currentTimeRemaining = currentTimeRemaining < 0 ? 0 : currentTimeRemaining;
             currentTimeRemaining -= (_timeToSubtract * 60f);
             // Clamped at zero, so subtracting more than remains ends the time instead of going

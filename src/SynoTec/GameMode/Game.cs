@@ -65,7 +65,8 @@ namespace SynoTec.GameMode
             uiAlert = UIAlert.instance;
             teamsController = TeamsController.instance;
 
-            // Subscribed on every game start; nothing here unsubscribes it.
+            // Subscribed on every game start, so the earlier game's subscription is taken off first.
+            updatedScores -= teamsController.UpdateUI;
             updatedScores += teamsController.UpdateUI;
 
             uiTeams = UITeams.instance;
@@ -164,8 +165,7 @@ namespace SynoTec.GameMode
 
             UpdateCurrentTeamsState();
 
-            // Set from the round index, not the team index.
-            currentTeamIndex = GetCurrentRoundIndex();
+            currentTeamIndex = GetCurrentTeamIndex();
 
 
             updatedScores?.Invoke();

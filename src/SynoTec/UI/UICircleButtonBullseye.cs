@@ -87,8 +87,8 @@ namespace SynoTec.UI
             // Create a posible position between the local and the ui mouse positions
             Vector3 localPosition = new Vector3(localMousePosition.x, localMousePosition.y, 0);
 
-            // Block all clicks made out of button's area
-            Vector3 relativeDist = rectTransform.position - localPosition;
+            // Block all clicks made out of button's area: both points are in the rect's local space
+            Vector3 relativeDist = (Vector3)rectTransform.rect.center - localPosition;
 
             // Inside the circle when the distance is at most half the rect width, e.g. a 200-wide
             // button accepts points up to 100 units away.
