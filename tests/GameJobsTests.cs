@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using StandIn;
 using SynoTec;
 using SynoTec.GameMode;
@@ -58,8 +57,7 @@ public class GameJobsTests : ExampleTest
         Run("click PlayZombies");
         Assert.Equal("Zombies", SceneManager.GetActiveScene().name);
         Assert.Equal("Team 3", Row(2).nameText.text);
-        var updatedScores = (Delegate)typeof(Game).GetField("updatedScores", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-        Assert.Single(updatedScores.GetInvocationList());
+        Assert.Single(((Delegate)UpdatedScores.GetValue(null)).GetInvocationList());
     }
 
     [Fact]
