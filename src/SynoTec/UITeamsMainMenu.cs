@@ -239,7 +239,7 @@ namespace SynoTec
             // as a placeholder and is never applied.
             if (option > 0)
             {
-                uiModifyTeam.newNameInput.text = predefinedTeamNames[option].ToString();
+                uiModifyTeam.newNameInput.text = predefinedTeamNames[option];
             }
 
             return option;

@@ -76,7 +76,7 @@ namespace SynoTec.GameMode
 
             for (int i = 0; i < 5; i++)
             {
-                bullseyes[i].SetActive(index == i ? true : false);
+                bullseyes[i].SetActive(index == i);
             }
         }
     }

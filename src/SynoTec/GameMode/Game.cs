@@ -267,7 +267,7 @@ namespace SynoTec.GameMode
 
             for (int winnerIndex = 0; winnerIndex < winners.Count; winnerIndex++)
             {
-                uiWinner.winnerName.text = winners[winnerIndex].ToString();
+                uiWinner.winnerName.text = winners[winnerIndex];
 
                 percentage = 0;
                 currentTime = 0;

@@ -93,9 +93,7 @@ namespace SynoTec.Teams
 
             foreach (Team team in _teams)
             {
-                Team c_team = team.Copy();
-
-                copy.Add(c_team);
+                copy.Add(team.Copy());
             }
 
             return copy;
