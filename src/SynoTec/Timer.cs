@@ -71,7 +71,7 @@ namespace SynoTec
                 uiTimeSetter.predefinedTimesToAdd.ClearOptions();
                 uiTimeSetter.predefinedTimesToAdd.AddOptions(_optionsList);
                 uiTimeSetter.predefinedTimesToAdd.onValueChanged.RemoveAllListeners();
-                uiTimeSetter.predefinedTimesToAdd.onValueChanged.AddListener((int value) => SelectPredefinedTime(SelectPredefinedTime(value)));
+                uiTimeSetter.predefinedTimesToAdd.onValueChanged.AddListener((int value) => SelectPredefinedTime(value));
 
                 uiTimeSetter.addButton.onClick.RemoveAllListeners();
                 uiTimeSetter.addButton.onClick.AddListener(() => AddTime());
@@ -132,11 +132,11 @@ namespace SynoTec
         /// </summary>
         public void AddTime()
         {
-            if (!int.TryParse(uiTimeSetter.timeToAddInput.text, out var _timeToAdded))
+            if (!int.TryParse(uiTimeSetter.timeToAddInput.text, out var _timeToAdd))
                 return;
             // A negative leftover from the last frame's overshoot is dropped before adding.
             currentTimeRemaining = currentTimeRemaining < 0 ? 0 : currentTimeRemaining;
-            currentTimeRemaining += (_timeToAdded * 60f);
+            currentTimeRemaining += (_timeToAdd * 60f);
             uiTime.minutesText.text = Mathf.Ceil(currentTimeRemaining / 60).ToString();
             uiTimeSetter.HidePanel();
         }
