@@ -76,13 +76,13 @@ namespace SynoTec.GameMode
 
                     // Each axis uses its own limit, and the offset is at least a quarter of it,
                     // so the area round the center stays empty.
-                    float r1 = Random.Range(maxSpawnDistanceVertical / 4, maxSpawnDistanceVertical);
+                    float verticalOffset = Random.Range(maxSpawnDistanceVertical / 4, maxSpawnDistanceVertical);
 
-                    newPosition.y = Random.Range(0f, 1f) > 0.5f ? newPosition.y + r1 : newPosition.y - r1;
+                    newPosition.y = Random.Range(0f, 1f) > 0.5f ? newPosition.y + verticalOffset : newPosition.y - verticalOffset;
 
-                    float r2 = Random.Range(maxSpawnDistanceHorizontal / 4, maxSpawnDistanceHorizontal);
+                    float horizontalOffset = Random.Range(maxSpawnDistanceHorizontal / 4, maxSpawnDistanceHorizontal);
 
-                    newPosition.x = Random.Range(0f, 1f) > 0.5f ? newPosition.x + r2 : newPosition.x - r2; 
+                    newPosition.x = Random.Range(0f, 1f) > 0.5f ? newPosition.x + horizontalOffset : newPosition.x - horizontalOffset; 
 
                     foreach (Vector3 pos in buttonPositions)
                     {
@@ -173,13 +173,13 @@ namespace SynoTec.GameMode
 
                 Vector3 newPosition = new Vector3(0, 0, 0);
 
-                float r1 = Random.Range(maxSpawnDistanceVertical / 4, maxSpawnDistanceVertical);
+                float verticalOffset = Random.Range(maxSpawnDistanceVertical / 4, maxSpawnDistanceVertical);
 
-                newPosition.y = Random.Range(0f, 1f) > 0.5f ? newPosition.y + r1 : newPosition.y - r1;
+                newPosition.y = Random.Range(0f, 1f) > 0.5f ? newPosition.y + verticalOffset : newPosition.y - verticalOffset;
 
-                float r2 = Random.Range(maxSpawnDistanceHorizontal / 4, maxSpawnDistanceHorizontal);
+                float horizontalOffset = Random.Range(maxSpawnDistanceHorizontal / 4, maxSpawnDistanceHorizontal);
 
-                newPosition.x = Random.Range(0f, 1f) > 0.5f ? newPosition.x + r2 : newPosition.x - r2;
+                newPosition.x = Random.Range(0f, 1f) > 0.5f ? newPosition.x + horizontalOffset : newPosition.x - horizontalOffset;
 
                 foreach (Vector3 pos in buttonPositions)
                 {
