@@ -73,7 +73,7 @@ namespace SynoTec.Teams
             // Found UI Teams in Game scene
             uiTeams = UITeams.instance;
 
-            // Found GametController in Game Scene
+            // Found Game in Game Scene
             if (Game.instance != null)
             {
                 game = Game.instance;

@@ -43,7 +43,7 @@ namespace SynoTec.UI
 
             scoreText.text = score.ToString();
 
-            // Check if button if its scale is 1
+            // Check that the button's scale is 1
             rectTransform = GetComponent<RectTransform>();
 
             // The hit test compares against the unscaled rect width, so any scale other than 1
@@ -84,7 +84,7 @@ namespace SynoTec.UI
 
             RectTransformUtility.ScreenPointToLocalPointInRectangle(GetComponent<RectTransform>(), Input.mousePosition, uiCamera, out localMousePosition);
 
-            // Create a posible position between the local and the ui mouse positions
+            // The mouse point in the rect's local space, with z at 0
             Vector3 localPosition = new Vector3(localMousePosition.x, localMousePosition.y, 0);
 
             // Block all clicks made out of button's area: both points are in the rect's local space
